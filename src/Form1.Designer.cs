@@ -56,6 +56,7 @@ namespace POC_man
             buttonStart.Size = new Size(80, 25);
             buttonStart.TabIndex = 2;
             buttonStart.Text = "Starta";
+            buttonStart.Click += buttonStart_Click;
             // 
             // labelInfo
             // 
@@ -65,6 +66,10 @@ namespace POC_man
             labelInfo.Size = new Size(550, 20);
             labelInfo.TabIndex = 3;
             labelInfo.Text = "Skriv ditt namn, välj en nivå och tryck på Starta.";
+            // 
+            // timer
+            // 
+            timer.Tick += timer_Tick;
             // 
             // Form1
             // 
@@ -85,10 +90,10 @@ namespace POC_man
 
         #endregion
 
-        private TextBox textBoxNamn;
-        private ComboBox comboBoxNivå;
-        private Button buttonStart;
-        private Label labelInfo;
-        private System.Windows.Forms.Timer timer;
+        internal TextBox textBoxNamn;
+        internal ComboBox comboBoxNivå;
+        internal Button buttonStart;
+        internal Label labelInfo;
+        internal System.Windows.Forms.Timer timer;
     }
 }

@@ -14,6 +14,14 @@ namespace POC_man
         internal List<List<Map>> karta;
         internal Entity pocman;
         internal List<Entity> ghosts = new List<Entity>();
+        // The timer's interval in milliseconds for Lätt, Medium and Svår.
+        readonly int[] intervall = [250, 180, 120];
+        // How many ticks a power-up lasts.
+        const int powerUpLängd = 30;
+        readonly Image powerUpSprite;
+        internal POCScores scores = new POCScores("");
+        internal Nivå nivå = Nivå.EjVald;
+        internal int powerUpTicks;
 
         public Form1()
         {
@@ -28,6 +36,7 @@ namespace POC_man
             {
                 ghosts.Add(new Entity(ghostSpawns[i], ghostSpawns[i], Direction.neutral, typer[i], mapp));
             }
+            powerUpSprite = Image.FromFile(mapp + "nedladdning2.png");
             ClientSize = new Size(karta.Count * cellStorlek, kartaTopp + karta.Count * cellStorlek);
         }
 
@@ -51,6 +60,177 @@ namespace POC_man
         List<Point> HittaCeller(Karta sort)
         {
             return karta.SelectMany(kolumn => kolumn).Where(cell => cell.Karta == sort).Select(cell => cell.Point).ToList();
+        }
+
+        internal void buttonStart_Click(object sender, EventArgs e)
+        {
+            nivå = comboBoxNivå.SelectedIndex < 0 ? Nivå.EjVald : (Nivå)comboBoxNivå.SelectedIndex;
+            if (nivå == Nivå.EjVald)
+            {
+                labelInfo.Text = "Välj en nivå först.";
+                return;
+            }
+            scores = new POCScores(textBoxNamn.Text).ResetaEngångsVariabler();
+            LäsKarta();
+            pocman.Respawn();
+            foreach (Entity ghost in ghosts)
+            {
+                ghost.Respawn();
+            }
+            powerUpTicks = 0;
+            timer.Interval = intervall[(int)nivå];
+            timer.Start();
+            VisaData("");
+            Invalidate();
+        }
+
+        internal void timer_Tick(object sender, EventArgs e)
+        {
+            scores.ÄndraDataTid(nivå, timer.Interval / 1000.0);
+            Steg(pocman);
+            Map cell = karta[pocman.position.X][pocman.position.Y];
+            if (cell.Karta == Karta.Poäng)
+            {
+                scores.ÄndraDataScore(nivå, 1);
+                cell.Karta = Karta.Tom;
+            }
+            else if (cell.Karta == Karta.Powerup)
+            {
+                cell.Karta = Karta.Tom;
+                powerUpTicks = powerUpLängd;
+            }
+
+            bool powerUpMode = powerUpTicks > 0;
+            bool fångad = false;
+            foreach (Entity ghost in ghosts)
+            {
+                ghost.sprite = powerUpMode ? powerUpSprite : ghost.normalSprite;
+                Steg(ghost.Pathing(karta, pocman, powerUpMode));
+                if (ghost.position == pocman.position)
+                {
+                    if (powerUpMode)
+                    {
+                        ghost.Respawn();
+                    }
+                    else
+                    {
+                        fångad = true;
+                    }
+                }
+            }
+            if (powerUpMode)
+            {
+                powerUpTicks--;
+            }
+
+            if (fångad)
+            {
+                SpeletSlut(false);
+            }
+            else if (HittaCeller(Karta.Poäng).Count == 0)
+            {
+                SpeletSlut(true);
+            }
+            else
+            {
+                VisaData("");
+            }
+            Invalidate();
+        }
+
+        /// <summary>
+        /// Stops the game, keeps a beaten record score and, on a win, a better time, and saves them
+        /// for a named player.
+        /// </summary>
+        void SpeletSlut(bool vunnit)
+        {
+            timer.Stop();
+            if (scores.HittaDataScore(nivå) > scores.HittaDataHighScore(nivå))
+            {
+                scores.BestämDataHighScore(nivå, scores.HittaDataScore(nivå));
+            }
+            if (vunnit && (scores.HittaDataHighTid(nivå) <= 0 || scores.HittaDataTid(nivå) < scores.HittaDataHighTid(nivå)))
+            {
+                scores.BestämDataBästaTid(nivå, scores.HittaDataTid(nivå));
+            }
+            if (scores.namn != "")
+            {
+                scores.Spara();
+            }
+            VisaData(vunnit ? "Du vann!" : "Du förlorade!");
+        }
+
+        void VisaData(string meddelande)
+        {
+            labelInfo.Text = $"Poäng: {scores.HittaDataScore(nivå)}   Tid: {scores.HittaDataTid(nivå)} s   Rekord: {scores.HittaDataHighScore(nivå)}   Bästa tid: {scores.HittaDataHighTid(nivå)} s   {meddelande}";
+        }
+
+        /// <summary>
+        /// The one move check for every actor, for the cell it steps to next.
+        /// </summary>
+        MoveAction KollaFlytt(Entity entity, Point nästa)
+        {
+            if (nästa.X < 0 || nästa.Y < 0 || nästa.X >= karta.Count || nästa.Y >= karta[nästa.X].Count)
+            {
+                return ÄrTeleport(karta[entity.position.X][entity.position.Y].Karta) ? MoveAction.TeleportNow : MoveAction.False;
+            }
+            Karta sort = karta[nästa.X][nästa.Y].Karta;
+            if (sort == Karta.Vägg || (sort == Karta.GhostDoor && entity.type == TypeEntity.POCMan))
+            {
+                return MoveAction.False;
+            }
+            return ÄrTeleport(sort) ? MoveAction.Teleport : MoveAction.True;
+        }
+
+        void Steg(Entity entity)
+        {
+            // Neutral stands still, also on a teleport pad.
+            if (entity.direction == Direction.neutral)
+            {
+                return;
+            }
+            Point förra = entity.position;
+            Point nästa = entity.Flytta().position;
+            entity.position = förra;
+            switch (KollaFlytt(entity, nästa))
+            {
+                case MoveAction.True:
+                    entity.position = nästa;
+                    break;
+                case MoveAction.Teleport:
+                    entity.position = nästa;
+                    entity.Teleportera(karta);
+                    break;
+                case MoveAction.TeleportNow:
+                    entity.Teleportera(karta);
+                    break;
+            }
+        }
+
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            return Tangent(keyData) || base.ProcessCmdKey(ref msg, keyData);
+        }
+
+        /// <summary>
+        /// The arrow keys turn POC-man whichever control has the focus.
+        /// </summary>
+        internal bool Tangent(Keys tangent)
+        {
+            Direction? riktning = tangent switch
+            {
+                Keys.Left => Direction.left,
+                Keys.Right => Direction.right,
+                Keys.Up => Direction.up,
+                Keys.Down => Direction.down,
+                _ => null
+            };
+            if (riktning == null)
+            {
+                return false;
+            }
+            pocman.direction = riktning.Value;
+            return true;
         }
 
         static bool ÄrTeleport(Karta sort)
