@@ -83,6 +83,7 @@ namespace POC_man
             MaximizeBox = false;
             Name = "Form1";
             Text = "POC-man";
+            FormClosed += Form1_FormClosed;
             Paint += Form1_Paint;
             ResumeLayout(false);
             PerformLayout();

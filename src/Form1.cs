@@ -1,3 +1,5 @@
+using ManagedBass;
+
 namespace POC_man
 {
     /// <summary>
@@ -16,16 +18,22 @@ namespace POC_man
         internal List<Entity> ghosts = new List<Entity>();
         // The timer's interval in milliseconds for Lätt, Medium and Svår.
         readonly int[] intervall = [250, 180, 120];
+        // The music's tempo in percent for Lätt, Medium and Svår.
+        readonly float[] tempo = [0, 25, 50];
+        readonly SpeedySound musik;
         // How many ticks a power-up lasts.
         const int powerUpLängd = 30;
         readonly Image powerUpSprite;
         internal POCScores scores = new POCScores("");
         internal Nivå nivå = Nivå.EjVald;
         internal int powerUpTicks;
+        internal bool spelPågår;
 
         public Form1()
         {
             InitializeComponent();
+            Bass.Init();
+            musik = new SpeedySound(mapp + "musik.wav", true);
             LäsKarta();
             Point spawn = HittaCeller(Karta.Spawn)[0];
             pocman = new Entity(spawn, spawn, Direction.neutral, TypeEntity.POCMan, mapp);
@@ -79,6 +87,10 @@ namespace POC_man
             }
             powerUpTicks = 0;
             timer.Interval = intervall[(int)nivå];
+            musik.SetSpeed(tempo[(int)nivå]);
+            musik.Stop();
+            musik.Play();
+            spelPågår = true;
             timer.Start();
             VisaData("");
             Invalidate();
@@ -145,6 +157,8 @@ namespace POC_man
         void SpeletSlut(bool vunnit)
         {
             timer.Stop();
+            musik.Stop();
+            spelPågår = false;
             if (scores.HittaDataScore(nivå) > scores.HittaDataHighScore(nivå))
             {
                 scores.BestämDataHighScore(nivå, scores.HittaDataScore(nivå));
@@ -213,10 +227,25 @@ namespace POC_man
         }
 
         /// <summary>
-        /// The arrow keys turn POC-man whichever control has the focus.
+        /// The arrow keys turn POC-man whichever control has the focus, and P pauses and resumes a
+        /// game.
         /// </summary>
         internal bool Tangent(Keys tangent)
         {
+            if (tangent == Keys.P && spelPågår)
+            {
+                if (timer.Enabled)
+                {
+                    timer.Stop();
+                    musik.Pause();
+                }
+                else
+                {
+                    timer.Start();
+                    musik.Play();
+                }
+                return true;
+            }
             Direction? riktning = tangent switch
             {
                 Keys.Left => Direction.left,
@@ -231,6 +260,14 @@ namespace POC_man
             }
             pocman.direction = riktning.Value;
             return true;
+        }
+
+        private void Form1_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            musik.Free();
+            Bass.Free();
+            // Closes the log, so it runs once and last.
+            Log.writeToFile();
         }
 
         static bool ÄrTeleport(Karta sort)

@@ -175,4 +175,34 @@ public class SpelTests
         Assert.EndsWith("Du vann!", form.labelInfo.Text);
         Assert.Equal([$"Bo;{0.5};1;0;0;0;0"], File.ReadAllLines(scoresFil));
     }
+
+    [Fact]
+    public void PPausarOchÅterupptarSpelet()
+    {
+        using var form = new Form1();
+        form.Show();
+        form.Tangent(Keys.P);
+        Assert.False(form.timer.Enabled);
+
+        form.comboBoxNivå.SelectedIndex = 2;
+        form.buttonStart.PerformClick();
+        form.Tangent(Keys.P);
+        Assert.False(form.timer.Enabled);
+        form.Tangent(Keys.P);
+        Assert.True(form.timer.Enabled);
+    }
+
+    [Fact]
+    public void StängningSkriverLoggen()
+    {
+        var form = Starta(0);
+        Tick(form, Keys.Left);
+        string märke = Guid.NewGuid().ToString();
+        Log.addLog(märke);
+
+        form.Close();
+
+        Assert.Empty(Log.log);
+        Assert.Contains(märke, File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory + "Properties/log.txt"));
+    }
 }
