@@ -24,10 +24,10 @@ namespace POC_man
         // How many ticks a power-up lasts.
         const int powerUpLängd = 30;
         readonly Image powerUpSprite;
-        internal POCScores scores = new POCScores("");
-        internal Nivå nivå = Nivå.EjVald;
+        internal POCScores scores;
+        Nivå nivå = Nivå.EjVald;
         internal int powerUpTicks;
-        internal bool spelPågår;
+        bool spelPågår;
 
         public Form1()
         {
@@ -70,7 +70,7 @@ namespace POC_man
             return karta.SelectMany(kolumn => kolumn).Where(cell => cell.Karta == sort).Select(cell => cell.Point).ToList();
         }
 
-        internal void buttonStart_Click(object sender, EventArgs e)
+        private void buttonStart_Click(object sender, EventArgs e)
         {
             nivå = comboBoxNivå.SelectedIndex < 0 ? Nivå.EjVald : (Nivå)comboBoxNivå.SelectedIndex;
             if (nivå == Nivå.EjVald)
