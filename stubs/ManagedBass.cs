@@ -83,7 +83,12 @@ namespace ManagedBass
         public static bool ChannelPlay(int handle)
         {
             // A decoding channel only feeds another one and is never played itself.
-            return channels.TryGetValue(handle, out Channel channel) && !channel.Flags.HasFlag(BassFlags.Decode) && Change(handle, c => c.Playing = true);
+            if (!channels.TryGetValue(handle, out Channel channel) || channel.Flags.HasFlag(BassFlags.Decode))
+            {
+                return false;
+            }
+            channel.Playing = true;
+            return true;
         }
 
         public static bool ChannelPause(int handle) => Change(handle, c => c.Playing = false);

@@ -27,7 +27,7 @@ public class RegelTests
     [Fact]
     public void ScoresLäggerTillNyttNamnLäserKäntNamnOchLämnarFilenUtanNamn()
     {
-        string fil = AppDomain.CurrentDomain.BaseDirectory + "Properties/scores.csv";
+        string fil = SpelTests.scoresFil;
         File.WriteAllText(fil, "Anna;1;2;3;4;5;6" + Environment.NewLine);
 
         Assert.Equal(0, new POCScores("").HittaDataHighScore(Nivå.Medium));

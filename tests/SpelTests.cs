@@ -4,7 +4,7 @@ using POC_man;
 
 public class SpelTests
 {
-    static readonly string scoresFil = AppDomain.CurrentDomain.BaseDirectory + "Properties/scores.csv";
+    internal static readonly string scoresFil = AppDomain.CurrentDomain.BaseDirectory + "Properties/scores.csv";
 
     static Form1 Starta(int nivå, string namn = "")
     {
