@@ -162,7 +162,7 @@ namespace POC_man
             }
             else if (points.Karta == Karta.TeleportUp)
             {
-                for (int i = karta.Count - 1; i >= 0; i--)
+                for (int i = karta[position.X].Count - 1; i >= 0; i--)
                 {
                     if (karta[position.X][i].Karta == Karta.TeleportDown)
                     {
@@ -173,7 +173,7 @@ namespace POC_man
             }
             if (points.Karta == Karta.TeleportDown)
             {
-                for (int i = 0; i < karta.Count; i++)
+                for (int i = 0; i < karta[position.X].Count; i++)
                 {
                     if (karta[position.X][i].Karta == Karta.TeleportUp)
                     {
@@ -310,7 +310,7 @@ namespace POC_man
                             break;
                         }
                         Log.addLog($"X: {testPos.X} Y: {testPos.Y}");
-                        if (testPos.X < 0 | testPos.Y < 0 || testPos.X >= karta.Count | testPos.Y >= karta.Count || karta[testPos.X][testPos.Y].Karta == Karta.Vägg)
+                        if (testPos.X < 0 | testPos.Y < 0 || testPos.X >= karta.Count | testPos.Y >= karta[0].Count || karta[testPos.X][testPos.Y].Karta == Karta.Vägg)
                         {
                             firstWrongBlock.Point = new Point(testPos.X - moveX, testPos.Y - moveY);
                             break;

@@ -45,7 +45,7 @@ namespace POC_man
                 ghosts.Add(new Entity(ghostSpawns[i], ghostSpawns[i], Direction.neutral, typer[i], mapp));
             }
             powerUpSprite = Image.FromFile(mapp + "nedladdning2.png");
-            ClientSize = new Size(karta.Count * cellStorlek, kartaTopp + karta.Count * cellStorlek);
+            ClientSize = new Size(karta.Count * cellStorlek, kartaTopp + karta[0].Count * cellStorlek);
         }
 
         /// <summary>
@@ -266,7 +266,7 @@ namespace POC_man
         {
             musik.Free();
             Bass.Free();
-            // Closes the log, so it runs once and last.
+            // Writes the log last, after everything that adds to it.
             Log.writeToFile();
         }
 

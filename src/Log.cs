@@ -1,4 +1,5 @@
 using System.Collections.Concurrent;
+using System.Text;
 
 namespace POC_man
 {
@@ -6,9 +7,10 @@ namespace POC_man
     {
         public static ConcurrentQueue<string> log = new ConcurrentQueue<string>();
         /// <summary>
-        /// Opened on the first use of Log. FileMode.Open throws if log.txt does not exist.
+        /// Opened on the first use of Log and kept open, readable by others. FileMode.Open throws if
+        /// log.txt does not exist.
         /// </summary>
-        static readonly FileStream fs = File.Open(AppDomain.CurrentDomain.BaseDirectory + @"Properties\log.txt", FileMode.Open);
+        static readonly FileStream fs = File.Open(AppDomain.CurrentDomain.BaseDirectory + @"Properties\log.txt", FileMode.Open, FileAccess.ReadWrite, FileShare.Read);
         public static void addLog(string message)
         {
             log.Enqueue(message);
@@ -20,7 +22,9 @@ namespace POC_man
             {
                 return;
             }
-            using (StreamWriter writer = new StreamWriter(fs))
+            // Writes after what log.txt already holds, and leaves the stream open for a later call.
+            fs.Seek(0, SeekOrigin.End);
+            using (StreamWriter writer = new StreamWriter(fs, new UTF8Encoding(false), 1024, true))
             {
                 string message = "";
                 // Drains everything queued up to this point.

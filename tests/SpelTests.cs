@@ -81,11 +81,15 @@ public class SpelTests
         Tick(form, Keys.Right);
         Assert.Equal(new Point(0, 9), form.pocman.position);
 
+        // A column of wall on the right makes the maze wider than tall.
+        form.karta.Add(Enumerable.Range(0, 19).Select(y => new Map(Karta.Vägg, new Point(19, y))).ToList());
         form.pocman.position = new Point(9, 1);
         Tick(form, Keys.Up);
         Assert.Equal(new Point(9, 18), form.pocman.position);
         Tick(form);
         Assert.Equal(new Point(9, 17), form.pocman.position);
+        Tick(form, Keys.Down);
+        Assert.Equal(new Point(9, 0), form.pocman.position);
     }
 
     [Fact]
@@ -202,7 +206,18 @@ public class SpelTests
 
         form.Close();
 
+        // Log keeps log.txt open.
+        string Läs()
+        {
+            using var läsare = new StreamReader(new FileStream(AppDomain.CurrentDomain.BaseDirectory + "Properties/log.txt", FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
+            return läsare.ReadToEnd();
+        }
         Assert.Empty(Log.log);
-        Assert.Contains(märke, File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory + "Properties/log.txt"));
+        Assert.Contains(märke, Läs());
+
+        // A later write comes after the first one.
+        Log.addLog("andra");
+        Log.writeToFile();
+        Assert.EndsWith(märke + Environment.NewLine + "andra" + Environment.NewLine, Läs());
     }
 }
