@@ -134,8 +134,8 @@ namespace POC_man
         {
             Log.addLog("Teleportera");
 
-            Map points = karta[position.X][position.Y];
-            if (points.Karta == Karta.TeleportLeft)
+            Map block = karta[position.X][position.Y];
+            if (block.Karta == Karta.TeleportLeft)
             {
                 // Scanning from the end means a left pad lands on the rightmost TeleportRight in
                 // the same row.
@@ -148,7 +148,7 @@ namespace POC_man
                     }
                 }
             }
-            else if (points.Karta == Karta.TeleportRight)
+            else if (block.Karta == Karta.TeleportRight)
             {
                 // A right pad lands on the leftmost TeleportLeft in the same row.
                 for (int i = 0; i < karta.Count; i++)
@@ -160,7 +160,7 @@ namespace POC_man
                     }
                 }
             }
-            else if (points.Karta == Karta.TeleportUp)
+            else if (block.Karta == Karta.TeleportUp)
             {
                 for (int i = karta[position.X].Count - 1; i >= 0; i--)
                 {
@@ -171,7 +171,7 @@ namespace POC_man
                     }
                 }
             }
-            if (points.Karta == Karta.TeleportDown)
+            if (block.Karta == Karta.TeleportDown)
             {
                 for (int i = 0; i < karta[position.X].Count; i++)
                 {
@@ -266,7 +266,7 @@ namespace POC_man
                 catch (Exception e)
                 {
                     Log.addLog("KRASCH I ASTAR: " + e.Message);
-                    Log.addLog(e.StackTrace.ToString());
+                    Log.addLog(e.StackTrace);
                 }
             }
             else if (type == TypeEntity.PredictionGhost)
@@ -277,8 +277,8 @@ namespace POC_man
                     // ghost chases the player's own cell. A neutral player gives no offset, so
                     // every test cell is the player's cell.
                     bool pocmanStandStilla = false;
-                    // Despite its name, this holds the last free cell ahead, not the blocked one.
-                    Map firstWrongBlock = new Map(Karta.Tom, new Point());
+                    // The last free cell ahead, before a wall or the edge of the grid.
+                    Map lastFreeBlock = new Map(Karta.Tom, new Point());
 
                     int moveX = 0;
                     int moveY = 0;
@@ -312,11 +312,11 @@ namespace POC_man
                         Log.addLog($"X: {testPos.X} Y: {testPos.Y}");
                         if (testPos.X < 0 | testPos.Y < 0 || testPos.X >= karta.Count | testPos.Y >= karta[0].Count || karta[testPos.X][testPos.Y].Karta == Karta.Vägg)
                         {
-                            firstWrongBlock.Point = new Point(testPos.X - moveX, testPos.Y - moveY);
+                            lastFreeBlock.Point = new Point(testPos.X - moveX, testPos.Y - moveY);
                             break;
                         }
 
-                        firstWrongBlock.Point = new Point(testPos.X, testPos.Y);
+                        lastFreeBlock.Point = testPos;
                     }
                     List<Map> output = new List<Map>();
 
@@ -326,7 +326,7 @@ namespace POC_man
                     }
                     else
                     {
-                        output = pathfinder.FindPath(new List<List<Map>>(karta), new Map(Karta.Tom, position), new Map(Karta.Tom, firstWrongBlock.Point));
+                        output = pathfinder.FindPath(new List<List<Map>>(karta), new Map(Karta.Tom, position), new Map(Karta.Tom, lastFreeBlock.Point));
                     }
 
                     int index = 1;
@@ -368,7 +368,7 @@ namespace POC_man
                 catch (Exception e)
                 {
                     Log.addLog("KRASCH I ASTAR: " + e.Message);
-                    Log.addLog(e.StackTrace.ToString());
+                    Log.addLog(e.StackTrace);
                 }
             }
             return this;
