@@ -36,8 +36,7 @@ namespace POC_man
             if (indIList == -1)
             {
                 //Ny plats
-                string[] dataString = [namn, "-1", "-1", "-1", "-1", "-1", "-1"];
-                lines.Add([.. dataString]);
+                lines.Add([namn, "-1", "-1", "-1", "-1", "-1", "-1"]);
                 // This equals the file's current row count, which makes Spara append a new row
                 // instead of overwriting one.
                 indIList = lines.Count() - 1;
@@ -252,23 +251,23 @@ namespace POC_man
                 lines[indIList] = [.. lista];
             }
 
-            string a = "";
-            foreach (var listor in lines)
+            string text = "";
+            foreach (var rad in lines)
             {
-                for (int i = 0; i < listor.Count; i++)
+                for (int i = 0; i < rad.Count; i++)
                 {
                     if (i == 0)
                     {
-                        a += listor[i];
+                        text += rad[i];
                     }
                     else
                     {
-                        a += ';' + listor[i];
+                        text += ';' + rad[i];
                     }
                 }
-                a += Environment.NewLine;
+                text += Environment.NewLine;
             }
-            File.WriteAllText(csvFile, a);
+            File.WriteAllText(csvFile, text);
         }
     }
 }
